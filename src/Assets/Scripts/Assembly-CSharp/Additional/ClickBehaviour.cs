@@ -1,0 +1,28 @@
+using UnityEngine;
+
+
+public class ClickBehaviour : MonoBehaviour
+{
+	public GameObject clickObject;
+	public string clickFunction = "Click";
+    
+    public ClickBehaviour()
+    {
+    }
+
+    void Start () 
+    {
+
+    }
+
+	public void PerformClick()
+	{
+		clickObject.BroadcastMessage(clickFunction);
+	}
+
+    // Update is called once per frame
+    void Update ()
+    {
+
+    }
+}

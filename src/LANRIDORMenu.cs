@@ -1,0 +1,7 @@
+using UnityEngine;
+
+namespace LANRIDOR {
+	public class LANRIDORMenu : MonoBehaviour {
+		
+	}
+}
