@@ -99,6 +99,17 @@ public class AbilitiesShop : MonoBehaviour {
 		UpdateScreen();
 	}
 
+	public void Buy(int index) {
+		var buyable = buyableAbilities[index];
+		if(!buyable.bought && LANRIDOR.GameManager.Instance.Buy(buyable.price)) {
+			buyable.bought = true;
+			buyable.ability.RemoveDeactivator(this);
+			SavePlayerPrefs();
+		}
+
+		UpdateScreen();
+	}
+
 	void Update() {
 		UpdateScreen();
 	}

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 public static class ArrayExtensions
@@ -6,6 +7,11 @@ public static class ArrayExtensions
     public static T RandomItem<T>(this T[] array)
     {
             return array[UnityEngine.Random.Range(0, array.Length)];
+    }
+
+    public static T RandomItem<T>(this List<T> list)
+    {
+            return list.Count == 0 ? default(T) : list[UnityEngine.Random.Range(0, list.Count)];
     }
 
     public static T[] RandomArray<T>(this T[] array, int count)

@@ -205,7 +205,7 @@ public class MakeChildAbility : ActiveAbility
 		grownChilds.Add (child);
 		PlayerPrefs.SetInt ("grownChildsCount", grownChildsCount + 1);
 
-		for (int i = 0; i < grownChildsCount; i++)
+		for (int i = 0; i < grownChilds.Count; i++)
 		{
             PlayerPrefs.SetString ("grownChild_" + i, grownChilds[i].position.ToString ());
 		}

@@ -1,0 +1,11 @@
+public enum TaskType
+{
+	None,
+	Eat,
+	KillPeacefulAnimal,
+	KillPredator,
+	KillBoss,
+	MoveFemaleToHome,
+	MakeAChild,
+	GrowAChild
+}

@@ -1,0 +1,7 @@
+namespace LANRIDOR {
+	public enum CounterType {
+		Scores,
+		Crystals,
+		Xp,
+	}
+}
