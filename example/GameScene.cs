@@ -28,7 +28,7 @@ public static partial class Scenes
 
         UIController controller = ui.GetComponent<UIController> ();
         controller.moneyText = Make<Text> ("Money", hud);
-        controller.fader = Make<Image> ("Fader", ui);
+        controller.fader = Make<Image> ("ScreenFader", ui);
         controller.fader.color = Color.clear;
         controller.damageFader = Make<Image> ("DamageFader", ui);
         controller.damageFader.color = Color.clear;
