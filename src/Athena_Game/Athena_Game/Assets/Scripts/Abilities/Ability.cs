@@ -75,7 +75,11 @@ public class Ability : MonoBehaviour
     public void RemoveDeactivator (Object deactivator)
     {
         deactivators.Remove (deactivator);
-        UpdateState ();
+
+        if (this)
+        {
+            UpdateState ();
+        }
     }
 
     protected virtual void UpdateState ()
