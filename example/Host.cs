@@ -13,8 +13,6 @@ public static class Host
         Engine.Reset ();
         PlayerPrefs.DeleteAll ();
         Input.Reset ();
-        CrossPlatformInputManager.SetAxis ("Horizontal", 0f);
-        CrossPlatformInputManager.SetAxis ("Vertical", 0f);
         Scenes.Register ();
         UnityEngine.Random.InitState (seed);
         Engine.LoadScene (0);

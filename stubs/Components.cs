@@ -14,10 +14,7 @@ namespace UnityEngine
         public float GetFloat(string name) => Get<float>(name);
         public void SetBool(string name, bool value) { parameters[name] = value; }
         public bool GetBool(string name) => Get<bool>(name);
-        public void SetInteger(string name, int value) { parameters[name] = value; }
-        public int GetInteger(string name) => Get<int>(name);
         public void SetTrigger(string name) { triggers.Add(name); }
-        public void ResetTrigger(string name) { triggers.Remove(name); }
         public bool IsTriggerSet(string name) => triggers.Contains(name);
     }
 
@@ -70,7 +67,6 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public float volume = 1;
         [field: NonSerialized] public bool isPlaying { get; private set; }
         public void Play() { isPlaying = true; }
         public void PlayOneShot(AudioClip clip) { isPlaying = true; }

@@ -16,13 +16,11 @@ namespace UnityEngine
         public static void SetString(string key, string value) { prefs[key] = value; }
         public static bool HasKey(string key) => prefs.ContainsKey(key);
         public static void DeleteAll() { prefs.Clear(); }
-        public static void Save() { }
     }
 
     public static class Debug
     {
         public static void Log(object message) { Console.WriteLine(message); }
-        public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
         public static void LogError(object message) { Console.WriteLine("Error: " + message); }
         public static void LogException(Exception exception) { Console.WriteLine("Exception: " + exception); }
     }
@@ -37,7 +35,6 @@ namespace UnityEngine
     {
         static readonly bool[] held = new bool[3], down = new bool[3], up = new bool[3];
         public static Vector3 mousePosition { get; private set; }
-        public static bool GetMouseButton(int button) => held[button];
         public static bool GetMouseButtonDown(int button) => down[button];
         public static bool GetMouseButtonUp(int button) => up[button];
 

@@ -158,7 +158,6 @@ namespace UnityEngine
         {
             if (routine != null) routine.done = true;
         }
-        public void StopAllCoroutines() => Engine.StopAll(this);
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]

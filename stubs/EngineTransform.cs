@@ -13,7 +13,6 @@ namespace UnityEngine
         public Vector3 localPosition { get { return lp; } set { lp = value; } }
         public Quaternion localRotation { get { return lr; } set { lr = value; } }
         public Vector3 localScale { get { return ls; } set { ls = value; } }
-        public Vector3 localEulerAngles { get { return lr.eulerAngles; } set { lr = Quaternion.Euler(value); } }
 
         public Vector3 position
         {
@@ -78,7 +77,6 @@ namespace UnityEngine
             v = Quaternion.Inverse(lr) * (v - lp);
             return new Vector3(v.x / ls.x, v.y / ls.y, v.z / ls.z);
         }
-        public Vector3 TransformDirection(Vector3 direction) => rotation * direction;
         public Vector3 InverseTransformDirection(Vector3 direction) => Quaternion.Inverse(rotation) * direction;
 
         internal void Adopt(Transform old)
