@@ -354,9 +354,11 @@ public class Jobs : Play
         Assert.All (childs, c => Assert.True (c.grown));
         Assert.Equal (5, Mission.Instance.currentTask);
         Assert.Equal (2, PlayerPrefs.GetInt ("grownChildsCount"));
-        Run ("send GameManager ButtonNextLevel", "step 2");
+        Vector3 at = childs[1].animal.transform.position;
+        Run ("send GameManager ButtonNextLevel", "step 30");
         childs = Object.FindObjectsOfType<ChildAbility> ();
         Assert.Equal (2, childs.Length);
+        Assert.True (at == childs[1].animal.transform.position);
         Assert.All (childs, c => Assert.True (c.grown && c.animal.transform.localScale == Vector3.one));
     }
 

@@ -41,6 +41,7 @@ public class ChildAbility : Ability
     public void GrowUp ()
     {
         grown = true;
+        GetAbility<PathFindAbility> ().target = null;
         animal.transform.localScale = Vector3.one;
         Instantiate (GamePrefabs.Instance.childGrowUpParticles, animal.transform.position, Quaternion.identity);
         parent.RemoveDeactivator (this);
