@@ -11,6 +11,8 @@ public static partial class Scenes
     {
         Transform ui = Make ("UI", null, typeof (RectTransform), typeof (UIController)).transform;
         Transform hud = Make ("HUD", ui, typeof (RectTransform)).transform;
+        // Script execution order: the managers start before the player's abilities.
+        GameManager manager = Make<GameManager> ("GameManager", null);
         Player player = BuildPlayer (hud);
 
         GameObject camera = Place (Make ("Main Camera", null, typeof (Camera), typeof (AudioListener), typeof (DayAndNight)), 0f, -8f);
@@ -37,7 +39,7 @@ public static partial class Scenes
         controller.progressFill = NewStatBar ("ProgressFill", controller.progressBar.transform);
         Make<Text> ("Scores", hud).gameObject.AddComponent<CounterUpdater> ().counterType = CounterType.Scores;
 
-        BuildManagers (ui, hud, player);
+        BuildManagers (manager, ui, hud, player);
         BuildWorld ();
 
         SettingsManager settings = Make<SettingsManager> ("Settings", null);

@@ -15,9 +15,8 @@ public static partial class Scenes
         return result;
     }
 
-    static void BuildManagers (Transform ui, Transform hud, Player player)
+    static void BuildManagers (GameManager manager, Transform ui, Transform hud, Player player)
     {
-        GameManager manager = Make<GameManager> ("GameManager", null);
         GameObject pause = Make ("PausePanel", ui, typeof (RectTransform));
         GameObject win = Make ("WinPanel", ui, typeof (RectTransform));
         GameObject lose = Make ("LosePanel", ui, typeof (RectTransform));
@@ -81,13 +80,12 @@ public static partial class Scenes
 
         AbilitiesShop abilities = abilitiesTab.GetComponent<AbilitiesShop> ();
         abilities.upgradableAbilities = new UpgradableAbility[] {
-            Upgrade (abilitiesTab.transform, "Health"), Upgrade (abilitiesTab.transform, "Endurance"), Upgrade (abilitiesTab.transform, "AttackAbility") };
+            Upgrade (abilitiesTab.transform, "Health"), Upgrade (abilitiesTab.transform, "Endurance"), Upgrade (abilitiesTab.transform, "SprintAbility") };
         BuyableAbility grab = new BuyableAbility ();
         grab.ability = player.GetComponentInChildren<GrabAbility> (true);
         grab.container = Make ("BuyGrab", abilitiesTab.transform, typeof (RectTransform));
         grab.price = 100;
         grab.priceText = Make<Text> ("Price", grab.container.transform);
-        grab.priceText.text = "100";
         abilities.buyableAbilities = new BuyableAbility[] { grab };
 
         SkinsShop skins = skinsTab.GetComponent<SkinsShop> ();

@@ -63,6 +63,8 @@ public class AbilitiesShop : MonoBehaviour {
 			buyable.bought = PlayerPrefs.GetInt(AbilityName(buyable.ability, selectedSkin) + "_bought") != 0;
 			if(!buyable.bought)
 				buyable.ability.AddDeactivator(this);
+			else
+				buyable.ability.RemoveDeactivator(this);
 		}
 	}
 
@@ -126,6 +128,10 @@ public class AbilitiesShop : MonoBehaviour {
 				upgradableAbility.priceText.gameObject.SetActive(true);
 				upgradableAbility.priceText.text = upgradableAbility.levelsPrices[ability.level].ToString();
 			}
+		}
+		foreach (var buyable in buyableAbilities) {
+			buyable.container.SetActive(!buyable.bought);
+			buyable.priceText.text = buyable.price.ToString();
 		}
 	}
 }

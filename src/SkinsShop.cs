@@ -76,7 +76,7 @@ public class SkinsShop : MonoBehaviour {
 		foreach (var item in skinsItems) {
 			item.stateText.text = "Select";
 		}
-		skinsItems[index].stateText.text = "Selected";
+		skinsItems[selectedSkin].stateText.text = "Selected";
 	}
 
 	[Serializable]

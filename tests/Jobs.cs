@@ -405,16 +405,24 @@ public class Jobs : Play
         Run ("step 10");
         Assert.Equal (ads + 1, Ads);
         Assert.Equal ("100", shop.upgradableAbilities[1].priceText.text);
+        BuyableAbility grab = shop.buyableAbilities[0];
+        Assert.True (grab.container.activeSelf);
         Run ("send AbilitiesTab Buy 0");
-        Assert.True (shop.buyableAbilities[0].bought);
+        Assert.True (grab.bought);
+        Assert.False (grab.container.activeSelf);
         Assert.Equal (1, PlayerPrefs.GetInt ("Ability_GrabAbility_skin0_bought"));
         Run ("send ShopPanel SelectTab 1", "send SkinsTab SelectSkin 1", "send ShopPanel SelectTab 0");
         Assert.Equal (0, health.level);
         Assert.Equal (100f, health.maxValue);
+        Assert.True (grab.container.activeSelf);
         Run ("send AbilitiesTab Upgrade 0");
         Assert.True (GM.noMoneyPanel.activeSelf);
         Run ("send ShopPanel SelectTab 1", "send SkinsTab SelectSkin 0", "send ShopPanel SelectTab 0");
         Assert.Equal (3, health.level);
+        A<GrabAbility> ().AddActivator (P.gameObject);
+        Assert.True (A<GrabAbility> ().active);
+        Run ("send GameManager ButtonShop false", "send GameManager ButtonRestart", "step 2");
+        Assert.Equal (175f, A<Health> ().Value);
     }
 
     [Fact]
@@ -437,6 +445,7 @@ public class Jobs : Play
         Run ("send SkinsTab SelectSkin 2");
         Assert.Equal (1, shop.selectedSkin);
         Assert.True (GM.noMoneyPanel.activeSelf);
+        Assert.Equal ("Selected", items[1].stateText.text);
         Run ("send SkinItem Select");
         Assert.Equal (0, shop.selectedSkin);
         Assert.Equal (50, GM.scores);
