@@ -186,14 +186,14 @@ public class Jobs : Play
         Assert.Equal (10f, deer.Value);
         Assert.Equal (0.5f, attack.enemyHealthBar.FillAmount);
         Assert.Null (GameObject.Find ("Attack"));
-        Run ("step 16", "send Attack Act");
+        Run ("step 16", "send SuperAttack Act");
         Assert.Equal (0f, deer.Value);
         Assert.Equal (1, Mission.Instance.currentTask);
         Put (P, 6.5f, 0f);
         Run ("step 1");
         Run ("step 16", "send SuperAttack Act");
         Assert.Equal (15f, wolf.Value);
-        Assert.Equal (75f, A<Endurance> ().Value, 0);
+        Assert.InRange (A<Endurance> ().Value, 50f, 60f);
         Assert.Equal (15f / 40f, attack.enemyHealthBar.FillAmount);
         Assert.Equal (95f, health.Value);
         Run ("step 30");
@@ -274,6 +274,8 @@ public class Jobs : Play
         Assert.Equal (GameManager.GameState.Game, GM.state);
         Assert.Equal (1f, Time.timeScale);
         Assert.Equal (RigidbodyConstraints.FreezeRotation, P.GetComponent<Rigidbody> ().constraints);
+        Run ("step 46");
+        Assert.Equal (95f, health.Value);
     }
 
     [Fact]

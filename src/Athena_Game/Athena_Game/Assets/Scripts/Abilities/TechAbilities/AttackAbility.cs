@@ -69,25 +69,15 @@ public class AttackAbility : ActiveAbility
 
             bool killed = health.ApplyDamage (damage, true);
 
-            if (health.Value == 0)
+            // A bot keeps its target: a resurrected player still in its reach is struck again.
+            if (health.Value == 0 && playerAbility)
             {
                 RemoveActivator (activator);
             }
 
             if (killed && playerAbility)
             {
-                if (enemy.GetAbility<BossAbility> () != null)
-                {
-                    Mission.Progress (TaskType.KillBoss, 1);
-                }
-                else if (enemy.side == Animal.Side.Enemie)
-                {
-                    Mission.Progress (TaskType.KillPredator, 1);
-                }
-                else
-                {
-                    Mission.Progress (TaskType.KillPeacefulAnimal, 1);
-                }
+                CountKill (enemy);
             }
 
             if (playerAbility)
@@ -100,6 +90,22 @@ public class AttackAbility : ActiveAbility
         rest.GetComponent<AbilityDelayedDeactivator> ().parent = this;
         AddDeactivator (rest);
         Destroy (rest, coolDown);
+    }
+
+    public void CountKill (Animal enemy)
+    {
+        if (enemy.GetAbility<BossAbility> () != null)
+        {
+            Mission.Progress (TaskType.KillBoss, 1);
+        }
+        else if (enemy.side == Animal.Side.Enemie)
+        {
+            Mission.Progress (TaskType.KillPredator, 1);
+        }
+        else
+        {
+            Mission.Progress (TaskType.KillPeacefulAnimal, 1);
+        }
     }
 
     public void ShowEnemyHealth (float fraction)

@@ -54,7 +54,10 @@ public class SuperAttackAbility : ActiveAbility
                     
                     if (animalHealth != null)
                     {
-                        animalHealth.ApplyDamage (attackAbility.damage * 2.5f + level * 0.5f, true);
+                        if (animalHealth.ApplyDamage (attackAbility.damage * 2.5f + level * 0.5f, true) && playerAbility)
+                        {
+                            attackAbility.CountKill (animal);
+                        }
 
                         if (playerAbility)
                         {
