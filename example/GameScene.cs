@@ -132,7 +132,7 @@ public static partial class Scenes
         NewStat<Endurance> (player, "Endurance", hud, 100, 120, 140, 160);
         NewStat<Health> (player, "Health", hud, 100, 125, 150, 175);
         NewStat<Satiety> (player, "Satiety", hud, 100);
-        NewStat<Sleepinness> (player, "Sleepiness", hud, 100);
+        NewStat<Sleepinness> (player, "Sleepiness", hud, 100).decreaseSpeed = 1f;
 
         AttackAbility attack = NewActive<AttackAbility> (player, "Attack", hud);
         attack.triggerCollider = trigger;

@@ -4,6 +4,7 @@ using System.Globalization;
 using System.Reflection;
 using System.Text;
 using UnityEngine;
+using UnityEngine.UI;
 using UnityStandardAssets.CrossPlatformInput;
 
 public static class Host
@@ -43,12 +44,22 @@ public static class Host
                     }
                     return "";
                 case "send":
-                    Find (words[1]).SendMessage (words[2], words.Length > 3 ? words[3] : null);
+                    // Unity's UI sends no click to a disabled or not interactable button.
+                    GameObject target = Find (words[1]);
+                    Button button = target.GetComponent<Button> ();
+                    if (button != null && !(button.enabled && button.interactable))
+                    {
+                        return words[1] + " can't be pressed: its button is disabled or not interactable";
+                    }
+                    target.SendMessage (words[2], words.Length > 3 ? words[3] : null);
+                    return "";
+                case "slider":
+                    Find (words[1]).GetComponent<Slider> ().value = Number (words[2]);
                     return "";
                 case "show":
-                    return Show (Find (words[1]));
+                    return Show (Find (string.Join (" ", words, 1, words.Length - 1)));
             }
-            return "unknown command: " + words[0] + " (step, axis, mouse, send, show)";
+            return "unknown command: " + words[0] + " (step, axis, mouse, send, slider, show)";
         }
         catch (Exception e)
         {
@@ -78,7 +89,7 @@ public static class Host
 
     static string Show (GameObject go)
     {
-        StringBuilder text = new StringBuilder (go.name + ": active " + go.activeSelf + ", position " + go.transform.position);
+        StringBuilder text = new StringBuilder (go.name + ": active " + go.activeSelf + ", position " + go.transform.position + ", rotation " + go.transform.eulerAngles);
         foreach (Component component in go.GetComponentsInChildren<Component> (true))
         {
             if (component.gameObject != go || component is Transform)

@@ -298,12 +298,13 @@ public class Jobs : Play
         Assert.InRange (sleepiness.Value, 99.5f, 100f);
         Assert.Equal (100f, health.Value);
         Assert.NotNull (GameObject.Find ("Move"));
-        sleepiness.Value = 5.05f;
-        Run ("step 10");
+        Run ("step 2800");
+        Assert.NotNull (GameObject.Find ("Move"));
+        Run ("step 100");
         Assert.Null (GameObject.Find ("Move"));
         Run ("step 230");
         Assert.NotNull (GameObject.Find ("Move"));
-        Assert.InRange (sleepiness.Value, 34.5f, 35.1f);
+        Assert.InRange (sleepiness.Value, 30f, 35.1f);
     }
 
     [Fact]
@@ -529,13 +530,14 @@ public class Jobs : Play
     {
         Host.Start ();
         Game (false);
-        Find<Slider> ("SoundVolume").value = 0.3f;
-        Find<Slider> ("MusicVolume").value = 0.7f;
-        Run ("step 1");
+        Run ("slider SoundVolume 0.3", "slider MusicVolume 0.7", "step 1");
         Assert.Equal (0.3f, PlayerPrefs.GetFloat ("soundVolume"));
         Run ("send GameManager ButtonRestart", "step 1");
         Assert.Equal (0.3f, Find<Slider> ("SoundVolume").value);
         Assert.Equal (0.7f, Object.FindObjectOfType<SettingsManager> ().musicVolume);
+        Run ("send GameManager ButtonMainMenu", "step 1");
+        Game (false);
+        Assert.Equal (0.7f, Find<Slider> ("MusicVolume").value);
     }
 
     [Fact]

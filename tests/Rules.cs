@@ -25,6 +25,10 @@ public class Rules : Play
         Assert.Equal ("2", b[1].textLevelNumber.text);
         Assert.Equal ("", b[2].textLevelNumber.text);
         Assert.Equal ("LevelLocked", b[2].GetComponent<Image> ().sprite.name);
+        Run ("send MenuManager btnStart");
+        Assert.StartsWith ("btnLevel3 can't be pressed", Host.Run ("send btnLevel3 LoadLevel"));
+        Run ("step 1");
+        Assert.Equal (0, Application.loadedLevel);
     }
 
     [Fact]
