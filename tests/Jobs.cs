@@ -211,6 +211,12 @@ public class Jobs : Play
         Walk (10);
         Run ("step 1", "send Attack Act", "step 16", "send Attack Act", "step 1");
         Assert.Equal ("food", deer.tag);
+        // A corpse left behind is no food.
+        Put (P, 0f, -3f);
+        Run ("step 2");
+        Assert.Null (GameObject.Find ("Eat"));
+        Put (P, 0f, 1f);
+        Run ("step 1");
         Run ("send Grab Act");
         Assert.Same (P.transform, deer.transform.parent);
         Walk (30);
@@ -534,7 +540,7 @@ public class Jobs : Play
         Assert.Equal (0.3f, PlayerPrefs.GetFloat ("soundVolume"));
         Run ("send GameManager ButtonRestart", "step 1");
         Assert.Equal (0.3f, Find<Slider> ("SoundVolume").value);
-        Assert.Equal (0.7f, Object.FindObjectOfType<SettingsManager> ().musicVolume);
+        Assert.Equal (0.7f, SettingsManager.Instance.musicVolume);
         Run ("send GameManager ButtonMainMenu", "step 1");
         Game (false);
         Assert.Equal (0.7f, Find<Slider> ("MusicVolume").value);
@@ -566,8 +572,15 @@ public class Jobs : Play
         Assert.False (levels.childsBgs[2].activeSelf);
         AnimationsHelper helper = Find<AnimationsHelper> ("Animated");
         Assert.Equal ("idle", helper.currentAction.name);
+        // An event with no object goes to the animation's object.
+        ClickBehaviour click = helper.animation.gameObject.AddComponent<ClickBehaviour> ();
+        click.clickObject = GM.gameObject;
+        click.clickFunction = "Win";
+        helper.actions[0].events = new[] { new CharacterAction.AnimationEvent () };
+        helper.actions[0].events[0].functionName = "PerformClick";
         Run ("send Animated SetTrigger attack", "send Animated SetTrigger idle", "step 1");
         Assert.Equal ("attack", helper.currentAction.name);
         Assert.True (helper.animation.IsPlaying ("attack"));
+        Assert.Equal (GameManager.GameState.Win, GM.state);
     }
 }

@@ -138,7 +138,8 @@ public class Rules : Play
     [Fact]
     public void TaskProgressAndCompletion ()
     {
-        Host.Start ();
+        // Seed 2: the generated task is not another "Kill 1 predators".
+        Host.Start (2);
         Game (true);
         Mission mission = Mission.Instance;
         mission.tasks[0].neededProgress = 2;
@@ -155,6 +156,7 @@ public class Rules : Play
         Assert.True (Mission.Progress (TaskType.KillPredator, 1));
         Assert.Equal (7, mission.tasks.Count);
         Assert.NotEqual (TaskType.None, mission.tasks[6].type);
+        Assert.Equal (mission.tasks[6].name, MissionManager.Instance.missionName.text);
         MissionManager.Instance.missionMode = false;
         Assert.False (Mission.Progress (mission.tasks[6].type, 9));
     }
@@ -169,6 +171,14 @@ public class Rules : Play
         Assert.InRange (mission.currentTask, 0, mission.tasks.Count - 1);
         Assert.True (mission.currentTask == 1 || mission.tasks.Count == 10);
         Assert.Equal (mission.tasks[mission.currentTask].name, MissionManager.Instance.missionName.text);
+        // A list of one task has no second task to go back to (seed 2 would draw it).
+        Host.Start (2);
+        PlayerPrefs.SetInt ("Mission_Mission_progress", 9);
+        Run ("send MenuManager MissionsMode", "step 1");
+        Mission.Instance.tasks.RemoveRange (1, 5);
+        Run ("step 1");
+        Assert.Equal (10, Mission.Instance.tasks.Count);
+        Assert.Equal (9, Mission.Instance.currentTask);
     }
 
     [Fact]
@@ -177,6 +187,10 @@ public class Rules : Play
         Host.Start ();
         Assert.Null (new List<AllyAbility> ().RandomItem ());
         Assert.Equal (7, new List<int> { 7 }.RandomItem ());
+        Transform parent = new GameObject ("Parent").transform;
+        Assert.Empty (parent.Childs ());
+        new GameObject ("Child").transform.SetParent (parent);
+        Assert.Equal ("Child", Assert.Single (parent.Childs ()).name);
         Game (false);
         Animal female = Find<Animal> ("Female");
         Put (P, -2f, 0f);
@@ -230,6 +244,11 @@ public class Rules : Play
         Assert.False (timer.gameObject.activeSelf);
         Assert.Equal ("All your childs starved to death.", GM.infoText.text);
         Assert.Equal (1, Mission.Instance.currentTask);
+        // The female died in reach: the super attack still strikes the others.
+        Health wolf = Find<Animal> ("Wolf").GetAbility<Health> ();
+        P.transform.position = wolf.transform.position - new Vector3 (1.5f, 0f, 0f);
+        Run ("step 2", "send SuperAttack Act");
+        Assert.Equal (15f, wolf.Value);
     }
 
     [Fact]

@@ -110,12 +110,12 @@ public class AnimationsHelper : MonoBehaviour
         {
             if (actions[i].name == _name)
             {
-                actions[i].Act();
-
                 if (PlayAnimation(actions[i]))
                 {
                     currentAction = actions[i];
                 }
+
+                actions[i].Act();
                 break;
             }
         }

@@ -76,10 +76,10 @@ public static class ArrayExtensions
 
 	public static Transform[] Childs(this Transform transform)
 	{
-		Transform[] childs = new Transform[transform.childCount - 1];
-		for(int i = 1; i < transform.childCount; i++)
+		Transform[] childs = new Transform[transform.childCount];
+		for(int i = 0; i < transform.childCount; i++)
 		{
-			childs[i - 1] = transform.GetChild(i);
+			childs[i] = transform.GetChild(i);
 		}
 		return childs;
 	}

@@ -11,9 +11,6 @@ public class SettingsManager : MonoBehaviour
 			if(instance == null)
 			{
 				instance = FindObjectOfType<SettingsManager>();
-
-				if (instance != null)
-					instance = null;
 			}
 			
 			return instance;

@@ -37,7 +37,7 @@ public class Mission : MonoBehaviour {
 			currentTask = PlayerPrefs.GetInt("Mission_"+name+"_progress");
 			if(currentTask>=tasks.Count)
 			{
-				if(UnityEngine.Random.value<0.2f)
+				if(tasks.Count>1 && UnityEngine.Random.value<0.2f)
 				{
 					currentTask = 1;
 					PlayerPrefs.SetInt("Mission_"+name+"_progress", 1);
@@ -91,6 +91,7 @@ public class Mission : MonoBehaviour {
 		if(currentTask>=tasks.Count)
 		{	
 			Generate ();
+			tasks[currentTask].Activate();
 		}
 		else
 		{

@@ -80,6 +80,13 @@ public class PredatorAbility : PassiveAbility
     {
         base.UncheckItem (item);
 
+        Animal animal = item.GetComponentInChildren<Animal> (true);
+
+        if (animal != null)
+        {
+            itemsToCheck.Remove (animal.GetAbility<Health> ());
+        }
+
         if (eatAbility.RemoveActivator (item))
         {
             eatAbility.food = null;

@@ -43,7 +43,7 @@ public class SuperAttackAbility : ActiveAbility
             {
                 if (obj == null)
                 {
-                    return;
+                    continue;
                 }
 				
                 Animal animal = obj.GetComponent<Animal> ();
