@@ -91,11 +91,7 @@ public class Mission : MonoBehaviour {
 		if(currentTask>=tasks.Count)
 		{	
 			Generate ();
-			tasks[currentTask].Activate();
 		}
-		else
-		{
-			tasks[currentTask].Activate();
-		}
+		tasks[currentTask].Activate();
 	}
 }
