@@ -1,4 +1,4 @@
-// One test for each job of DESIGN.md, driven as the console host drives the example.
+// One test for each job of the game, driven as the console host drives the example.
 using System.Linq;
 using LANRIDOR;
 using UnityEngine;
@@ -8,7 +8,7 @@ using Xunit;
 public class Jobs : Play
 {
     [Fact]
-    public void J01_MenuOpens ()
+    public void MenuOpens ()
     {
         Host.Start ();
         PlayerPrefs.SetInt ("levelStars1", 2);
@@ -30,7 +30,7 @@ public class Jobs : Play
     }
 
     [Fact]
-    public void J02_Play ()
+    public void PlayLoadsALevel ()
     {
         Host.Start ();
         Run ("send MenuManager btnStart");
@@ -50,7 +50,7 @@ public class Jobs : Play
     }
 
     [Fact]
-    public void J03_Mode ()
+    public void Mode ()
     {
         Host.Start ();
         Run ("send MenuManager FreeMode", "step 2");
@@ -62,7 +62,7 @@ public class Jobs : Play
     }
 
     [Fact]
-    public void J04_MenuOptions ()
+    public void MenuOptions ()
     {
         Host.Start ();
         MenuManager m = Object.FindObjectOfType<MenuManager> ();
@@ -85,7 +85,7 @@ public class Jobs : Play
     }
 
     [Fact]
-    public void J05_SwipeAndScroll ()
+    public void SwipeAndScroll ()
     {
         Host.Start ();
         SimpleSwipe swipe = Object.FindObjectOfType<SimpleSwipe> ();
@@ -107,7 +107,7 @@ public class Jobs : Play
     }
 
     [Fact]
-    public void J06_GameOpens ()
+    public void GameOpens ()
     {
         Host.Start ();
         PlayerPrefs.SetInt ("scores", 120);
@@ -137,7 +137,7 @@ public class Jobs : Play
     }
 
     [Fact]
-    public void J07_Move ()
+    public void Move ()
     {
         Host.Start ();
         Game (false);
@@ -152,7 +152,7 @@ public class Jobs : Play
     }
 
     [Fact]
-    public void J08_SprintAndEndurance ()
+    public void SprintAndEndurance ()
     {
         Host.Start ();
         Game (false);
@@ -173,7 +173,7 @@ public class Jobs : Play
     }
 
     [Fact]
-    public void J09_Attack ()
+    public void Attack ()
     {
         Host.Start ();
         Game (true);
@@ -201,7 +201,7 @@ public class Jobs : Play
     }
 
     [Fact]
-    public void J10_HuntAndEat ()
+    public void HuntAndEat ()
     {
         Host.Start ();
         PlayerPrefs.SetInt ("Ability_GrabAbility_skin0_bought", 1);
@@ -237,7 +237,7 @@ public class Jobs : Play
     }
 
     [Fact]
-    public void J11_Hunger ()
+    public void Hunger ()
     {
         Host.Start ();
         Game (false);
@@ -254,7 +254,7 @@ public class Jobs : Play
     }
 
     [Fact]
-    public void J12_Health ()
+    public void Health ()
     {
         Host.Start ();
         Game (false);
@@ -285,7 +285,7 @@ public class Jobs : Play
     }
 
     [Fact]
-    public void J13_Sleep ()
+    public void Sleep ()
     {
         Host.Start ();
         Game (false);
@@ -314,7 +314,7 @@ public class Jobs : Play
     }
 
     [Fact]
-    public void J14_Allies ()
+    public void Allies ()
     {
         Host.Start ();
         Game (false);
@@ -342,7 +342,7 @@ public class Jobs : Play
     }
 
     [Fact]
-    public void J15_Family ()
+    public void Family ()
     {
         Host.Start ();
         PlayerPrefs.SetInt ("Mission_Mission_progress", 2);
@@ -372,7 +372,7 @@ public class Jobs : Play
     }
 
     [Fact]
-    public void J16_Missions ()
+    public void Missions ()
     {
         Host.Start ();
         Game (true);
@@ -394,7 +394,7 @@ public class Jobs : Play
     }
 
     [Fact]
-    public void J17_AbilityShop ()
+    public void AbilityShop ()
     {
         Host.Start ();
         PlayerPrefs.SetInt ("scores", 550);
@@ -435,7 +435,7 @@ public class Jobs : Play
     }
 
     [Fact]
-    public void J18_SkinShop ()
+    public void SkinShop ()
     {
         Host.Start ();
         PlayerPrefs.SetInt ("scores", 150);
@@ -467,7 +467,7 @@ public class Jobs : Play
     }
 
     [Fact]
-    public void J19_GameScreens ()
+    public void GameScreens ()
     {
         Host.Start ();
         Run ("send MenuManager btnStart", "send btnLevel1 LoadLevel", "step 2", "send GameManager ExitTutorial");
@@ -505,7 +505,7 @@ public class Jobs : Play
     }
 
     [Fact]
-    public void J20_Ads ()
+    public void AdsShown ()
     {
         Host.Start ();
         Game (false);
@@ -532,7 +532,7 @@ public class Jobs : Play
     }
 
     [Fact]
-    public void J21_Settings ()
+    public void Settings ()
     {
         Host.Start ();
         Game (false);
@@ -547,7 +547,7 @@ public class Jobs : Play
     }
 
     [Fact]
-    public void J22_SmallParts ()
+    public void SmallParts ()
     {
         Host.Start ();
         PlayerPrefs.SetInt ("Ability_Health_skin0_level", 2);
